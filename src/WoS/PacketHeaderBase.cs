@@ -50,7 +50,7 @@ namespace WoS
         {
             get
             {
-                return PacketType != PacketType.Unknown && Id > 0 && PacketLength >= 0;
+                return PacketType != PacketType.Undefined && Id > 0 && PacketLength >= 0;
             }
         }
 
