@@ -11,7 +11,9 @@ namespace UnityEngine
 
         public static float unscaledDeltaTime { get; internal set; }
 
-        public static float time { get; internal set; }
+        internal static double s_Time;
+
+        public static float time { get { return (float)s_Time; } }
 
         public static float timeScale { get; set; } = 1f;
     }

@@ -35,7 +35,7 @@ namespace UnityEngine.SceneManagement
             Invokes.Clear();
             s_Touching.Clear();
             Time.timeScale = 1f;
-            Time.time = 0f;
+            Time.s_Time = 0;
         }
 
         internal static void Forget(Component c)
@@ -93,7 +93,7 @@ namespace UnityEngine.SceneManagement
         {
             Time.unscaledDeltaTime = deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.s_Time += Time.deltaTime;
 
             foreach (Behaviour b in Behaviours.ToArray())
             {

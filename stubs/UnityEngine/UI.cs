@@ -67,7 +67,13 @@ namespace UnityEngine.UI
 
     public sealed class Image : MonoBehaviour
     {
-        public float fillAmount { get; set; } = 1f;
+        private float m_FillAmount = 1f;
+
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Math.Clamp(value, 0f, 1f); }
+        }
     }
 
     public sealed class Slider : Selectable
