@@ -13,6 +13,7 @@ namespace WoS.Example
             while ((line = Console.ReadLine()) != null && host.Run(line))
             {
             }
+            UnityEngine.SceneManagement.SceneManager.Quit();
         }
     }
 }

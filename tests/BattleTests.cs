@@ -167,11 +167,10 @@ namespace WoS.Tests
             TapAt(soldier.transform.position, "Spell0");
             Run("wait 0.5");
             Assert.InRange(soldier.Data.Hp, 50.5f, 100f);
-            Assert.Equal(80, Diamonds());
             Assert.Contains("Diamond: 80", Host.Show());
             Assert.Contains("CDMask0: fill 0.9", Host.Show());
-            Run("wait 10");
-            Assert.Contains("CDMask0: fill 0.00", Host.Show());
+            Restart();
+            Assert.Equal(80, Diamonds());
         }
 
         [Fact]

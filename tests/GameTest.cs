@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using GameFramework.Entity;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using WoS;
 using WoS.Example;
 using Xunit;
@@ -25,13 +26,22 @@ namespace WoS.Tests
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "wos-tests", Guid.NewGuid().ToString());
             Debug.unityLogger.logEnabled = true;
             Console.SetOut(Log);
-            Restart();
+            Launch();
         }
 
-        protected void Restart()
+        private void Launch()
         {
             Scene.Build();
-            Host.Wait(Host.Frame);
+            Host.Wait(WoS.Example.Host.Frame);
+        }
+
+        /// <summary>
+        /// Quits the program and starts it again.
+        /// </summary>
+        protected void Restart()
+        {
+            SceneManager.Quit();
+            Launch();
         }
 
         protected void Run(params string[] lines)

@@ -369,6 +369,11 @@ namespace UnityGameFramework.Runtime
             m_Settings[settingName] = json.ToJsonString();
         }
 
+        private void OnApplicationQuit()
+        {
+            Save();
+        }
+
         public void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);

@@ -87,6 +87,17 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
+        /// Ends the run: every live behaviour gets OnApplicationQuit.
+        /// </summary>
+        public static void Quit()
+        {
+            foreach (Behaviour b in Behaviours.ToArray())
+            {
+                Call(b, "OnApplicationQuit", null);
+            }
+        }
+
+        /// <summary>
         /// Runs one frame of the given length in unscaled seconds.
         /// </summary>
         public static void Step(float deltaTime)
