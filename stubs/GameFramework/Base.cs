@@ -70,8 +70,6 @@ namespace GameFramework.Entity
 
     public interface IEntityGroup
     {
-        string Name { get; }
-
         IEntity[] GetAllEntities();
     }
 }

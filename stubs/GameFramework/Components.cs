@@ -110,7 +110,7 @@ namespace UnityGameFramework.Runtime
 
         public IFsm<T> CreateFsm<T>(string name, T owner, params FsmState<T>[] states) where T : class
         {
-            var fsm = new Fsm<T>(name, owner, states);
+            var fsm = new Fsm<T>(owner, states);
             m_Fsms.Add(fsm);
             return fsm;
         }

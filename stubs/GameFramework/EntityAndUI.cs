@@ -31,8 +31,6 @@ namespace UnityGameFramework.Runtime
             set { gameObject.name = value; }
         }
 
-        public bool Available { get; private set; }
-
         public Transform CachedTransform { get; private set; }
 
         protected internal virtual void OnInit(object userData)
@@ -43,12 +41,10 @@ namespace UnityGameFramework.Runtime
 
         protected internal virtual void OnShow(object userData)
         {
-            Available = true;
         }
 
         protected internal virtual void OnHide(object userData)
         {
-            Available = false;
         }
 
         protected internal virtual void OnAttached(EntityLogic childEntity, Transform parentTransform, object userData)
@@ -76,8 +72,6 @@ namespace UnityGameFramework.Runtime
     {
         internal readonly List<Entity> m_Entities = new List<Entity>();
 
-        public string Name { get; internal set; }
-
         public GameFramework.Entity.IEntity[] GetAllEntities()
         {
             return m_Entities.ToArray();
@@ -88,11 +82,10 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(ShowEntitySuccessEventArgs).GetHashCode();
 
-        public ShowEntitySuccessEventArgs(Type entityLogicType, Entity entity, object userData)
+        public ShowEntitySuccessEventArgs(Type entityLogicType, Entity entity)
         {
             EntityLogicType = entityLogicType;
             Entity = entity;
-            UserData = userData;
         }
 
         public override int Id { get { return EventId; } }
@@ -100,8 +93,6 @@ namespace UnityGameFramework.Runtime
         public Type EntityLogicType { get; }
 
         public Entity Entity { get; }
-
-        public object UserData { get; }
 
         public override void Clear()
         {
@@ -115,7 +106,7 @@ namespace UnityGameFramework.Runtime
 
         public bool AddEntityGroup(string entityGroupName)
         {
-            m_Groups[entityGroupName] = new EntityGroup { Name = entityGroupName };
+            m_Groups[entityGroupName] = new EntityGroup();
             return true;
         }
 
@@ -143,7 +134,7 @@ namespace UnityGameFramework.Runtime
             entity.m_Group.m_Entities.Add(entity);
             entity.Logic.OnInit(userData);
             entity.Logic.OnShow(userData);
-            GameEntry.GetComponent<EventComponent>().Fire(this, new ShowEntitySuccessEventArgs(entityLogicType, entity, userData));
+            GameEntry.GetComponent<EventComponent>().Fire(this, new ShowEntitySuccessEventArgs(entityLogicType, entity));
         }
 
         public void HideEntity(int entityId)
@@ -202,15 +193,11 @@ namespace UnityGameFramework.Runtime
     {
         public int SerialId { get; internal set; }
 
-        public string UIFormAssetName { get; internal set; }
-
         public UIFormLogic Logic { get; internal set; }
     }
 
     public abstract class UIFormLogic : MonoBehaviour
     {
-        public UIForm UIForm { get { return GetComponent<UIForm>(); } }
-
         protected internal virtual void OnInit(object userData)
         {
         }
@@ -287,7 +274,6 @@ namespace UnityGameFramework.Runtime
             {
                 GameObject view = UnityEngine.Resources.Instantiate(uiFormAssetName);
                 form = view.AddComponent<UIForm>();
-                form.UIFormAssetName = uiFormAssetName;
                 form.Logic = view.GetComponent<UIFormLogic>();
                 m_Forms.Add(uiFormAssetName, form);
                 form.Logic.OnInit(userData);

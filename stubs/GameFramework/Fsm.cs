@@ -7,8 +7,6 @@ namespace GameFramework.Fsm
 {
     public abstract class FsmBase
     {
-        public string Name { get; protected set; }
-
         internal bool Destroyed { get; set; }
 
         internal abstract void Update(float elapseSeconds, float realElapseSeconds);
@@ -45,10 +43,6 @@ namespace GameFramework.Fsm
         {
         }
 
-        protected internal virtual void OnDestroy(IFsm<T> fsm)
-        {
-        }
-
         protected void ChangeState<TState>(IFsm<T> fsm) where TState : FsmState<T>
         {
             ((Fsm<T>)fsm).Enter(typeof(TState));
@@ -61,9 +55,8 @@ namespace GameFramework.Fsm
         private readonly Dictionary<string, Variable> m_Data = new Dictionary<string, Variable>();
         private FsmState<T> m_Current;
 
-        public Fsm(string name, T owner, FsmState<T>[] states)
+        public Fsm(T owner, FsmState<T>[] states)
         {
-            Name = name;
             Owner = owner;
             m_States = states;
             foreach (FsmState<T> state in states)
@@ -104,10 +97,6 @@ namespace GameFramework.Fsm
         internal override void Shutdown()
         {
             m_Current?.OnLeave(this, true);
-            foreach (FsmState<T> state in m_States)
-            {
-                state.OnDestroy(this);
-            }
             Destroyed = true;
         }
     }

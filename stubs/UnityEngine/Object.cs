@@ -148,11 +148,6 @@ namespace UnityEngine
             return m_Components.FirstOrDefault(type.IsInstanceOfType);
         }
 
-        public T[] GetComponents<T>() where T : class
-        {
-            return m_Components.OfType<T>().ToArray();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false) where T : class
         {
             return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();

@@ -27,11 +27,7 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
 
-        public float distance { get; internal set; }
-
         public Collider collider { get; internal set; }
-
-        public Transform transform { get { return collider.transform; } }
     }
 
     public class Collider : Behaviour
@@ -102,7 +98,7 @@ namespace UnityEngine
                 if (near <= far && near <= best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = c };
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, collider = c };
                 }
             }
             return hitInfo.collider != null;
@@ -111,13 +107,11 @@ namespace UnityEngine
 
     public sealed class Rigidbody : Behaviour, ISimulated
     {
-        public float mass = 1f;
-
         public Vector3 velocity { get; set; }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            velocity += mode == ForceMode.Impulse ? force / mass : force * Time.deltaTime / mass;
+            velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
         }
 
         void ISimulated.Simulate(float deltaTime)

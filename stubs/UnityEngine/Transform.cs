@@ -1,5 +1,4 @@
 // Stand-in for Unity's Transform and RectTransform: position, rotation and scale relative to a parent.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +9,7 @@ namespace UnityEngine
         Self,
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> m_Children = new List<Transform>();
         private Transform m_Parent;
@@ -25,18 +24,6 @@ namespace UnityEngine
         {
             get { return m_Parent; }
             set { SetParent(value); }
-        }
-
-        public int childCount { get { return m_Children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return m_Children[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_Children.ToArray().GetEnumerator();
         }
 
         public Vector3 lossyScale
