@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityGameFramework.Runtime;
 using Xunit;
 
 namespace WoS.Tests

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using GameFramework.Entity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using WoS;
 using WoS.Example;
 using Xunit;
 
