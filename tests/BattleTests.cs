@@ -158,14 +158,20 @@ namespace WoS.Tests
         }
 
         [Fact]
-        public void HealRestoresPlayerSoldiersInItAndCostsSavedDiamonds()
+        public void HealRestoresPlayerSoldiersInItAndAroundItAndCostsSavedDiamonds()
         {
-            StartBattle(2, 1, 100);
-            SoldierLogic soldier = Soldiers("PlayerStickman")[0];
-            soldier.TakeDamge(50f);
-            TapAt(soldier.transform.position, "Spell0");
+            ToMenu(1, 100);
+            Place(0, 0);
+            Place(0, 4);
+            Run("click Start", "wait 0.1");
+            SoldierLogic inside = Soldiers("PlayerStickman")[0];
+            SoldierLogic around = Soldiers("PlayerStickman")[1];
+            inside.TakeDamge(50f);
+            around.TakeDamge(50f);
+            TapAt(inside.transform.position, "Spell0");
             Run("wait 0.5");
-            Assert.InRange(soldier.Data.Hp, 50.5f, 100f);
+            Assert.InRange(around.Data.Hp, 52f, 58f);
+            Assert.InRange(inside.Data.Hp, around.Data.Hp + 3f, 100f);
             Assert.Contains("Diamond: 80", Host.Show());
             Assert.Contains("CDMask0: fill 0.9", Host.Show());
             Restart();

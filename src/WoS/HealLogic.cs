@@ -35,6 +35,11 @@ namespace WoS
             base.OnUpdate(elapseSeconds, realElapseSeconds);
 
             m_HealTimer += realElapseSeconds;
+            if (m_HealTimer > m_HealData.HealInterval)
+            {
+                m_HealTimer = 0;
+                HealUnits();
+            }
         }
 
         /// <summary>
