@@ -112,7 +112,8 @@ namespace WoS.Example
         }
 
         /// <summary>
-        /// Each open form's active texts, sliders, buttons and images; the sound groups; the camera; the entities.
+        /// Each open form's active texts, sliders, buttons and images; the sound groups; the camera; the entities, with
+        /// where each soldier stands and its HP.
         /// </summary>
         public string Show()
         {
@@ -143,8 +144,14 @@ namespace WoS.Example
             s.AppendLine("Sound: " + string.Join(", ", GameEntry.Sound.GetAllSoundGroups().Cast<SoundGroup>()
                 .Select(g => g.Name + (g.Mute ? " muted" : " on") + (g.Playing == null ? string.Empty : " (" + g.Playing + ")"))));
             s.AppendFormat("Camera x: {0:0.00}\n", Camera.main.transform.position.x);
-            s.AppendLine("Entities: " + string.Join(", ", new[] { "Slots", "PlayerStickman", "BotStickman", "Arrows", "Spell" }
+            s.AppendLine("Entities: " + string.Join(", ", new[] { "Slots", "Arrows", "Spell" }
                 .Select(g => g + " " + GameEntry.Entity.GetEntityGroup(g).GetAllEntities().Length)));
+            foreach (string group in new[] { "PlayerStickman", "BotStickman" })
+            {
+                s.AppendLine(group + ": " + string.Join(", ", GameEntry.Entity.GetEntityGroup(group).GetAllEntities()
+                    .Select(e => ((GameObject)e.Handle).GetComponent<SoldierLogic>())
+                    .Select(l => string.Format("({0:0.0}, {1:0.0}) hp {2}", l.transform.position.x, l.transform.position.z, l.Data.Hp))));
+            }
             return s.ToString();
         }
     }
