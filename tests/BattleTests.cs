@@ -107,6 +107,21 @@ namespace WoS.Tests
         }
 
         [Fact]
+        public void WinAtTheLastLevelStaysOnItAndTheMenuOpensThere()
+        {
+            StartBattle(1, 9);
+            foreach (SoldierLogic bot in Soldiers("BotStickman"))
+            {
+                bot.TakeDamge(10000f);
+            }
+            Run("wait 4", "click SuccessBack", "wait 0.5");
+            Assert.Contains("Level: 10", Host.Show());
+            Restart();
+            Run("wait 3.1", "click Screen", "wait 0.5");
+            Assert.Contains("Level: 10", Host.Show());
+        }
+
+        [Fact]
         public void LossPaysAFifthAndStaysOnTheLevel()
         {
             StartBattle(1);

@@ -81,9 +81,10 @@ namespace WoS
         {
             m_PlayerWin = ((GameOverEventArgs)e).PlayerWin;
             m_HUDForm.OnGameOver(m_PlayerWin);
-            if (m_PlayerWin)
+            int nextLevel = GameEntry.Setting.GetInt("Setting.LevelCount") + 1;
+            if (m_PlayerWin && nextLevel < GameEntry.DataTable.GetDataTable<DRLevelGold>().Count)
             {
-                GameEntry.Setting.SetInt("Setting.LevelCount", GameEntry.Setting.GetInt("Setting.LevelCount") + 1);
+                GameEntry.Setting.SetInt("Setting.LevelCount", nextLevel);
             }
             GainDiamondReward();
         }

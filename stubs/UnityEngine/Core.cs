@@ -48,7 +48,7 @@ namespace UnityEngine
         /// Where the game keeps what it saves; the host may point it elsewhere.
         /// </summary>
         public static string persistentDataPath { get; set; } =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "WoS");
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "WoS");
 
         public static void Quit()
         {
