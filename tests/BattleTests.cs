@@ -147,6 +147,9 @@ namespace WoS.Tests
             Assert.Equal(0, Count("PlayerStickman"));
             Run("tap 100 150", "click Start", "wait 0.1");
             Assert.Contains("[HUDForm]", Host.Show());
+            GameEntry.Event.Fire(this, new AddStickmanEventArgs(new Vector3(0f, 0f, -8f)));
+            Run("wait 0.1");
+            Assert.Equal(1, Count("PlayerStickman"));
         }
 
         [Fact]
@@ -189,6 +192,8 @@ namespace WoS.Tests
             Assert.InRange(inside.Data.Hp, around.Data.Hp + 3f, 100f);
             Assert.Contains("Diamond: 80", Host.Show());
             Assert.Contains("CDMask0: fill 0.9", Host.Show());
+            Run("click Pause", "wait 2");
+            Assert.Contains("CDMask0: fill 0.95", Host.Show());
             Restart();
             Assert.Equal(80, Diamonds());
         }
@@ -213,7 +218,13 @@ namespace WoS.Tests
             Run("wait 0.1");
             soldier.TakeDamge(1000f);
             Assert.Equal(100f, soldier.Data.Hp);
-            Run("click Pause", "wait 5.2");
+            SoldierLogic leaving = Soldiers("PlayerStickman")[1];
+            Run("click Pause");
+            leaving.transform.position += new Vector3(0f, 0f, 3f);
+            Run("wait 0.1");
+            leaving.TakeDamge(1000f);
+            Assert.Equal(0f, leaving.Data.Hp);
+            Run("wait 5.2");
             soldier.TakeDamge(1000f);
             Assert.Equal(0f, soldier.Data.Hp);
         }
@@ -232,7 +243,7 @@ namespace WoS.Tests
         }
 
         [Fact]
-        public void NoSpellChosenOrOneCoolingDownCastsNothing()
+        public void NoSpellChosenOneCoolingDownOrOneTheDiamondsCannotPayCastsNothing()
         {
             StartBattle(2, 1, 100);
             Run("tap 300 300");
@@ -242,6 +253,11 @@ namespace WoS.Tests
             Run("tap 300 300");
             Assert.Equal(1, Count("Spell"));
             Assert.Equal(80, Diamonds());
+            TapAt(new Vector3(-1f, 0f, -7f), "Spell1");
+            TapAt(new Vector3(-1f, 0f, -7f), "Spell2");
+            TapAt(new Vector3(-1f, 0f, -7f), "Spell3");
+            Assert.Equal(3, Count("Spell"));
+            Assert.Equal(25, Diamonds());
         }
 
         [Fact]
@@ -324,6 +340,14 @@ namespace WoS.Tests
             Run("wait 3");
             Assert.Equal(1, overs);
             Assert.Equal(0, Count("Spell"));
+
+            Run("click SuccessBack", "wait 0.5", "tap 100 150", "click Start", "wait 0.1");
+            foreach (SoldierLogic soldier in Soldiers("BotStickman").Concat(Soldiers("PlayerStickman")))
+            {
+                soldier.TakeDamge(10000f);
+            }
+            Run("wait 3");
+            Assert.Equal(2, overs);
         }
     }
 }

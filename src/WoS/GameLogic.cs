@@ -198,7 +198,7 @@ namespace WoS
                     IsGameStart = false;
                     CleanSpell();
                 }
-                if(m_PlayerNdoes.Length == 0)
+                else if(m_PlayerNdoes.Length == 0)
                 {
                     GameEntry.Event.Fire(this, new GameOverEventArgs(false));
                     IsGameStart = false;

@@ -126,8 +126,8 @@ namespace WoS
             {
                 if (m_SpellTiemer[i] > 0)
                 {
-                    // This uses realElapseSeconds, the unscaled time, rather than elapseSeconds.
-                    m_SpellTiemer[i] -= realElapseSeconds;
+                    // Game time, so the cooldowns stand still while the game is paused.
+                    m_SpellTiemer[i] -= elapseSeconds;
                     UpdateCDMask(i);
                 }
             }
@@ -159,7 +159,7 @@ namespace WoS
             {
                 m_SpellTiemer[i] = 0.0f;
                 // A spell stays masked and disabled if its unlock level is not reached or the
-                // diamonds held on open cannot pay for it. This check runs only here, on open.
+                // diamonds held on open cannot pay for it. OnClickScreen checks the cost again.
                 if (levelCount < m_SpellData[i].AvailableLevel || m_Diamond < m_SpellData[i].Cost)
                 {
                     m_CDMask[i].fillAmount = 1.0f;
@@ -259,9 +259,9 @@ namespace WoS
 
         public void OnClickScreen(Vector3 pos)
         {
-            // -1 means no spell is selected. A spell still cooling down cannot be cast even if it
-            // was selected earlier.
-            if (m_SpellIndex < 0 || m_SpellTiemer[m_SpellIndex] > 0)
+            // -1 means no spell is selected. A spell still cooling down, or one the diamonds left
+            // cannot pay for, cannot be cast even if it was selected earlier.
+            if (m_SpellIndex < 0 || m_SpellTiemer[m_SpellIndex] > 0 || m_Diamond < m_SpellData[m_SpellIndex].Cost)
             {
                 return;
             }

@@ -135,7 +135,6 @@ namespace WoS
                 int _i = i;
                 m_SoldierTipBtn[i].onClick.AddListener(() => { OnClickSoldierTip(_i); });
             }
-            GameEntry.Event.Subscribe(AddStickmanEventArgs.EventId, OnAddStickman);
             var dt = GameEntry.DataTable.GetDataTable<DRLevelGold>();
             m_LevelGold = dt.GetAllDataRows();
             m_CurrentLevel = GameEntry.Setting.GetInt("Setting.LevelCount");
@@ -165,6 +164,8 @@ namespace WoS
         protected override void OnOpen(object userData)
         {
             base.OnOpen(userData);
+            // Paired with the Unsubscribe in OnClose, so a closed or re-created form places nothing.
+            GameEntry.Event.Subscribe(AddStickmanEventArgs.EventId, OnAddStickman);
             m_StartBtn.interactable = false;
             m_StartTipBtn.gameObject.SetActive(true);
 
@@ -193,6 +194,7 @@ namespace WoS
         protected override void OnClose(object userData)
         {
             m_ProcedureMenu = null;
+            GameEntry.Event.Unsubscribe(AddStickmanEventArgs.EventId, OnAddStickman);
             base.OnClose(userData);
         }
 

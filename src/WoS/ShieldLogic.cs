@@ -4,8 +4,8 @@ using UnityEngine;
 namespace WoS
 {
     /// <summary>
-    /// While the particles show, player soldiers in the trigger are made immortal; after that, the
-    /// same trigger removes the buff.
+    /// While the particles show, player soldiers in the trigger are made immortal; after that, or
+    /// when they leave it, the same trigger removes the buff.
     /// </summary>
     public class ShieldLogic:SpellLogic
     {
@@ -41,6 +41,15 @@ namespace WoS
                     other.gameObject.GetComponent<SoldierLogic>().GetBuff(Buff.Immortal);
                 else
                     other.gameObject.GetComponent<SoldierLogic>().LoseBuff(Buff.Immortal);
+            }
+        }
+
+        private void OnTriggerExit(Collider other)
+        {
+            // A player soldier that walks out of the shield loses the buff at once.
+            if (other.gameObject.layer == 9)
+            {
+                other.gameObject.GetComponent<SoldierLogic>().LoseBuff(Buff.Immortal);
             }
         }
 

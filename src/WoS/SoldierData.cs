@@ -211,7 +211,7 @@ namespace WoS
         {
             // Returns how much HP would actually drop. HP 3 hit by 5 gives 3, or 0 with Immortal,
             // and HP 8 hit by 5 gives 5.
-            if (m_HP - value < 0)
+            if (m_HP - value <= 0)
             {
                 if (HasBuff(Buff.Immortal)) return 0;
 

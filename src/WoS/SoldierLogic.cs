@@ -69,9 +69,9 @@ namespace WoS
             new AttackState(),
             new DieState()
         };
-            // The FSM name adds the current FSM count so that soldiers with the same transform
-            // name still get distinct FSMs.
-            int num = Fsm.GetAllFsms().Length;
+            // The FSM name adds the entity id so that soldiers with the same transform name still
+            // get distinct FSMs.
+            int num = Id;
             m_SoldierFsm = Fsm.CreateFsm(transform.name + num, this, m_SoldierFsmStates);
             m_SoldierFsm.SetData<VarInt>("Index", (VarInt)((int)SoldierState.Idle));
             m_SoldierFsm.Start<IdleState>();
@@ -144,8 +144,8 @@ namespace WoS
             // Data on their first enter.
             CreateFsm();
 
-            // Fired before this soldier subscribes, so its own handler does not run for its own
-            // spawn; other soldiers refresh their enemy lists.
+            // Fire queues the event, so it is handled after this method, once this soldier is in
+            // its node; every soldier then refreshes its enemy list.
             GameEntry.Event.Fire(this, new SoldierNodeChangeEventArgs());    //显示小人时，更新节点，重置节点上所有小人对enemy的索引
 
             GameEntry.Event.Subscribe(SoldierNodeChangeEventArgs.EventId,OnSoldierDie); //订阅小人死亡事件
@@ -405,9 +405,9 @@ namespace WoS
                 foreach (var item in m_EnemyNodes)
                 {
                     tmpV2 = transform.position - (item.GetData<VarTransform>().GetValue() as Transform).position;
-                    // Hits every enemy node within AttackRange whose offset is close to
-                    // perpendicular to forward, that is |dot| under 0.45.
-                    if (tmpV2.magnitude <= m_SoldierData.AttackRange && Mathf.Abs(Vector3.Dot(transform.forward, tmpV2) )< 0.45f)
+                    // Hits every enemy node within AttackRange that stands less than 0.45 to the
+                    // side of the line this soldier faces, so those straight in front are hit.
+                    if (tmpV2.magnitude <= m_SoldierData.AttackRange && Mathf.Abs(Vector3.Dot(transform.right, tmpV2) )< 0.45f)
                     {
                         new Damge(this, (item.GetData<VarTransform>().GetValue() as Transform).GetComponent<SoldierLogic>());
                     }

@@ -115,11 +115,6 @@ namespace UnityGameFramework.Runtime
             return fsm;
         }
 
-        public FsmBase[] GetAllFsms()
-        {
-            return m_Fsms.ToArray();
-        }
-
         public bool DestroyFsm<T>(IFsm<T> fsm) where T : class
         {
             ((FsmBase)fsm).Shutdown();

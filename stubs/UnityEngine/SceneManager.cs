@@ -140,7 +140,8 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// Sends OnTriggerEnter on the first frame two boxes overlap, one of them a trigger, and OnTriggerStay after.
+        /// Sends OnTriggerEnter on the first frame two boxes overlap, one of them a trigger, OnTriggerStay after, and
+        /// OnTriggerExit on the first frame two live boxes no longer overlap.
         /// </summary>
         private static void Triggers()
         {
@@ -165,6 +166,13 @@ namespace UnityEngine.SceneManagement
                             Call(c, message, c.gameObject == a.gameObject ? b : a);
                         }
                     }
+                }
+            }
+            foreach ((Collider a, Collider b) in s_Touching.Where(p => !touching.Contains(p) && live.Contains(p.Item1) && live.Contains(p.Item2)))
+            {
+                foreach (Component c in a.gameObject.m_Components.Concat(b.gameObject.m_Components).ToArray())
+                {
+                    Call(c, "OnTriggerExit", c.gameObject == a.gameObject ? b : a);
                 }
             }
             s_Touching = touching;

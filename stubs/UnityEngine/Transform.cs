@@ -49,6 +49,11 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+        }
+
         public Vector3 TransformPoint(Vector3 local)
         {
             return position + rotation * Vector3.Scale(lossyScale, local);
