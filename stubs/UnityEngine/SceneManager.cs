@@ -158,24 +158,28 @@ namespace UnityEngine.SceneManagement
                         continue;
                     }
                     touching.Add((a, b));
-                    string message = s_Touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter";
-                    foreach (Component c in a.gameObject.m_Components.Concat(b.gameObject.m_Components).ToArray())
-                    {
-                        if (c != null)
-                        {
-                            Call(c, message, c.gameObject == a.gameObject ? b : a);
-                        }
-                    }
+                    Send(a, b, s_Touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter");
                 }
             }
             foreach ((Collider a, Collider b) in s_Touching.Where(p => !touching.Contains(p) && live.Contains(p.Item1) && live.Contains(p.Item2)))
             {
-                foreach (Component c in a.gameObject.m_Components.Concat(b.gameObject.m_Components).ToArray())
-                {
-                    Call(c, "OnTriggerExit", c.gameObject == a.gameObject ? b : a);
-                }
+                Send(a, b, "OnTriggerExit");
             }
             s_Touching = touching;
+        }
+
+        /// <summary>
+        /// Sends the trigger message to every component of both objects, with the other collider.
+        /// </summary>
+        private static void Send(Collider a, Collider b, string message)
+        {
+            foreach (Component c in a.gameObject.m_Components.Concat(b.gameObject.m_Components).ToArray())
+            {
+                if (c != null)
+                {
+                    Call(c, message, c.gameObject == a.gameObject ? b : a);
+                }
+            }
         }
     }
 
