@@ -43,14 +43,13 @@ namespace WoS
         }
 
         /// <summary>
-        /// Layer 9 is assumed to hold only objects with a SoldierLogic, and camp 0 is compared as
-        /// an int rather than by the CampType name.
+        /// The Model layer is assumed to hold only objects with a SoldierLogic.
         /// </summary>
         private void OnTriggerStay(Collider other)
         {
-            if (other.gameObject.layer == 9)
+            if (other.gameObject.layer == (int)Layer.Model)
             {
-                if ((int)other.gameObject.GetComponent<SoldierLogic>().Data.Camp == 0)
+                if (other.gameObject.GetComponent<SoldierLogic>().Data.Camp == CampType.Player)
                 {
                     if(m_Available)
                         other.gameObject.GetComponent<SoldierLogic>().HealByRatio(0.003f);

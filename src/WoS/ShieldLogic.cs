@@ -33,9 +33,9 @@ namespace WoS
 
         private void OnTriggerStay(Collider other)
         {
-            // Bot soldiers on layer 9 are also passed in, but SoldierLogic ignores buffs for the
+            // Bot soldiers on the Model layer are also passed in, but SoldierLogic ignores buffs for the
             // Bot camp.
-            if (other.gameObject.layer == 9)
+            if (other.gameObject.layer == (int)Layer.Model)
             {
                 if (m_Available)
                     other.gameObject.GetComponent<SoldierLogic>().GetBuff(Buff.Immortal);
@@ -47,7 +47,7 @@ namespace WoS
         private void OnTriggerExit(Collider other)
         {
             // A player soldier that walks out of the shield loses the buff at once.
-            if (other.gameObject.layer == 9)
+            if (other.gameObject.layer == (int)Layer.Model)
             {
                 other.gameObject.GetComponent<SoldierLogic>().LoseBuff(Buff.Immortal);
             }
