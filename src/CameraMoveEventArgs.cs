@@ -11,7 +11,7 @@ public class CameraMoveEventArgs : GameFramework.Event.GameEventArgs
     }
 
     public static readonly int EventId = typeof(CameraMoveEventArgs).GetHashCode();
-    public float m_Delta { get; private set; }
+    public float Delta { get; private set; }
 
     public override void Clear()
     {
@@ -20,7 +20,7 @@ public class CameraMoveEventArgs : GameFramework.Event.GameEventArgs
 
     public CameraMoveEventArgs(float delta)
     {
-        m_Delta = delta;
+        Delta = delta;
     }
 
 }

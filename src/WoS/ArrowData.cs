@@ -26,7 +26,7 @@ namespace WoS
         public ArrowData(int entityId, int typeId, string targetName, Vector3 direction, SoldierLogic soldierLogic)
             : base(entityId, typeId)
         {
-            Targetname = targetName;
+            TargetName = targetName;
             Direction = direction;
             Speed = 3f;
             SoldierLogic = soldierLogic;
@@ -36,7 +36,7 @@ namespace WoS
         /// ArrowLogic compares this with the name of the GameObject it touches. Only an exact match
         /// counts as a hit.
         /// </summary>
-        public string Targetname
+        public string TargetName
         {
             get
             {

@@ -50,7 +50,7 @@ namespace WoS
         {
             // Other colliders are ignored. The arrow is hidden before damage is dealt, and the
             // damage uses the shooter's Attack.
-            if (other.gameObject.name == m_ArrowData.Targetname)
+            if (other.gameObject.name == m_ArrowData.TargetName)
             {
                 GameEntry.Entity.HideEntity(this);
 

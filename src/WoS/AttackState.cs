@@ -19,7 +19,7 @@ namespace WoS
         protected override void OnEnter(IFsm<SoldierLogic> fsm)
         {
             base.OnEnter(fsm);
-            fsm.Owner.SoliderAttack();
+            fsm.Owner.SoldierAttack();
         }
 
         protected override void OnUpdate(IFsm<SoldierLogic> fsm, float elapseSeconds, float realElapseSeconds)

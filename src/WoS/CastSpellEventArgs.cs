@@ -17,7 +17,7 @@ namespace WoS
 
         public static readonly int EventId = typeof(CastSpellEventArgs).GetHashCode();
         public SpellType SpellType { get; private set; }
-        public Vector3 Postion { get; private set; }
+        public Vector3 Position { get; private set; }
 
         public override void Clear()
         {
@@ -27,7 +27,7 @@ namespace WoS
         public CastSpellEventArgs(SpellType spellType, Vector3 position)
         {
             SpellType = spellType;
-            Postion = position;
+            Position = position;
         }
 
     }

@@ -13,7 +13,7 @@ namespace WoS
 
 
         IDataNode[] m_EnemyNodes;
-        IDataNode[] m_PlayerNdoes;
+        IDataNode[] m_PlayerNodes;
         HUDForm m_HUDForm;
 
         private SoldierData tmpSoldierData;
@@ -85,7 +85,7 @@ namespace WoS
             }
 
             m_EnemyNodes = GameEntry.DataNode.GetNode("BotSoldiers").GetAllChild();
-            m_PlayerNdoes = GameEntry.DataNode.GetNode("PlayerSoldiers").GetAllChild();
+            m_PlayerNodes = GameEntry.DataNode.GetNode("PlayerSoldiers").GetAllChild();
 
             IsGameStart = true;
         }
@@ -190,7 +190,7 @@ namespace WoS
             {
                 //更新敌人节点
                 m_EnemyNodes = GameEntry.DataNode.GetNode("BotSoldiers").GetAllChild();
-                m_PlayerNdoes = GameEntry.DataNode.GetNode("PlayerSoldiers").GetAllChild();
+                m_PlayerNodes = GameEntry.DataNode.GetNode("PlayerSoldiers").GetAllChild();
             
                 if (m_EnemyNodes.Length == 0)
                 {
@@ -198,7 +198,7 @@ namespace WoS
                     IsGameStart = false;
                     CleanSpell();
                 }
-                else if(m_PlayerNdoes.Length == 0)
+                else if(m_PlayerNodes.Length == 0)
                 {
                     GameEntry.Event.Fire(this, new GameOverEventArgs(false));
                     IsGameStart = false;
@@ -212,7 +212,7 @@ namespace WoS
         {
             CastSpellEventArgs args = e as CastSpellEventArgs;
             //调整技能的y值，让技能落在台阶上
-            Vector3 castPos = new Vector3(args.Postion.x, 0.1f, args.Postion.z);
+            Vector3 castPos = new Vector3(args.Position.x, 0.1f, args.Position.z);
             switch (args.SpellType)
             {
                 case SpellType.Heal:
@@ -264,7 +264,7 @@ namespace WoS
             IsGameStart = false;
 
             m_EnemyNodes = GameEntry.DataNode.GetNode("BotSoldiers").GetAllChild();
-            m_PlayerNdoes = GameEntry.DataNode.GetNode("PlayerSoldiers").GetAllChild();
+            m_PlayerNodes = GameEntry.DataNode.GetNode("PlayerSoldiers").GetAllChild();
 
             foreach (var node in m_EnemyNodes)
             {
@@ -273,7 +273,7 @@ namespace WoS
                 tmpTransform.GetComponent<SoldierLogic>().Clear();
 
             }
-            foreach (var node in m_PlayerNdoes)
+            foreach (var node in m_PlayerNodes)
             {
                 tmpTransform = node.GetData<VarTransform>().GetValue() as Transform;
 

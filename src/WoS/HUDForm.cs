@@ -73,7 +73,7 @@ namespace WoS
         [SerializeField]
         private Text m_Cost;
 
-        private float[] m_SpellTiemer;
+        private float[] m_SpellTimer;
         private float m_Diamond;
         private bool m_Result;
         private float tmpFloat;
@@ -106,7 +106,7 @@ namespace WoS
 
             // There are four spell slots. The timers, m_SpellData, m_CDMask and m_SpellBtn all
             // share one index, so each of them needs at least four entries.
-            m_SpellTiemer = new float[4];
+            m_SpellTimer = new float[4];
             m_SpellData = GameEntry.DataTable.GetDataTable<DRSpell>().GetAllDataRows();
         }
 
@@ -122,12 +122,12 @@ namespace WoS
 
             // Only running timers are advanced. Once a timer drops to zero or below it stops being
             // touched until the next cast.
-            for (int i = 0; i < m_SpellTiemer.Length; i++)
+            for (int i = 0; i < m_SpellTimer.Length; i++)
             {
-                if (m_SpellTiemer[i] > 0)
+                if (m_SpellTimer[i] > 0)
                 {
                     // Game time, so the cooldowns stand still while the game is paused.
-                    m_SpellTiemer[i] -= elapseSeconds;
+                    m_SpellTimer[i] -= elapseSeconds;
                     UpdateCDMask(i);
                 }
             }
@@ -155,9 +155,9 @@ namespace WoS
             m_Description.text = string.Empty;
             m_Cost.text = string.Empty;
 
-            for (int i = 0; i < m_SpellTiemer.Length; i++)
+            for (int i = 0; i < m_SpellTimer.Length; i++)
             {
-                m_SpellTiemer[i] = 0.0f;
+                m_SpellTimer[i] = 0.0f;
                 // A spell stays masked and disabled if its unlock level is not reached or the
                 // diamonds held on open cannot pay for it. OnClickScreen checks the cost again.
                 if (levelCount < m_SpellData[i].AvailableLevel || m_Diamond < m_SpellData[i].Cost)
@@ -214,7 +214,7 @@ namespace WoS
         {
             m_Options.SetActive(true);
             GameEntry.Base.PauseGame();
-            GameEntry.Pay.PopWindowAD2();
+            GameEntry.Pay.PopPauseWindowAD();
         }
 
         private void OnClickAD()
@@ -227,7 +227,7 @@ namespace WoS
         {
             // Clicking a spell that is still cooling down clears the selection instead of
             // selecting it.
-            if (m_SpellTiemer[index] > 0)
+            if (m_SpellTimer[index] > 0)
             {
                 m_SpellIndex = -1;
                 return;
@@ -261,7 +261,7 @@ namespace WoS
         {
             // -1 means no spell is selected. A spell still cooling down, or one the diamonds left
             // cannot pay for, cannot be cast even if it was selected earlier.
-            if (m_SpellIndex < 0 || m_SpellTiemer[m_SpellIndex] > 0 || m_Diamond < m_SpellData[m_SpellIndex].Cost)
+            if (m_SpellIndex < 0 || m_SpellTimer[m_SpellIndex] > 0 || m_Diamond < m_SpellData[m_SpellIndex].Cost)
             {
                 return;
             }
@@ -274,7 +274,7 @@ namespace WoS
                 // The slot index is cast straight to SpellType, so the data row order must match
                 // the enum order.
                 GameEntry.Event.Fire(this, new CastSpellEventArgs((SpellType)m_SpellIndex, hit.point));
-                m_SpellTiemer[m_SpellIndex] = m_SpellData[m_SpellIndex].CoolDown;
+                m_SpellTimer[m_SpellIndex] = m_SpellData[m_SpellIndex].CoolDown;
                 // The local count drives the on-screen number. The saved PlayerData is reduced by
                 // the same cost separately.
                 m_Diamond -= m_SpellData[m_SpellIndex].Cost;
@@ -298,7 +298,7 @@ namespace WoS
         {
             // The fill goes from 1 at the start of the cooldown down to 0 when it ends. For
             // example, 3s left of 6s gives 0.5.
-            m_CDMask[index].fillAmount = m_SpellTiemer[index] / m_SpellData[index].CoolDown;
+            m_CDMask[index].fillAmount = m_SpellTimer[index] / m_SpellData[index].CoolDown;
         }
 
         private void ShowSettlement()

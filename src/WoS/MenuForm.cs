@@ -109,7 +109,7 @@ namespace WoS
         private PlayerData m_PlayerData;
         private Queue<GameObject> m_TipQueue;
 
-        public bool m_IsGameStart { get; private set; }
+        public bool IsGameStart { get; private set; }
 
         protected override void OnInit(object userData)
         {
@@ -223,7 +223,7 @@ namespace WoS
             {
                 GameEntry.Entity.HideEntity(slot.Id);
             }
-            m_IsGameStart = true;
+            IsGameStart = true;
             HideModel();
             GameEntry.Event.Fire(this, new GameStartEventArgs());
             Close();

@@ -57,7 +57,7 @@ namespace WoS
         /// <summary>
         /// 弹出窗口广告
         /// </summary>
-        public void PopWindowAD2()
+        public void PopPauseWindowAD()
         {
             m_LorbetraPay.u3dToJava_msg("101", new Callback(() => { return; }), new Callback(() => { return; }));
         }

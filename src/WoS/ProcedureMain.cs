@@ -91,7 +91,7 @@ namespace WoS
 
         private void OnCameraMove(object sender, GameEventArgs e)
         {
-            Camera.main.transform.position += new Vector3(((CameraMoveEventArgs)e).m_Delta, 0f, 0f);
+            Camera.main.transform.position += new Vector3(((CameraMoveEventArgs)e).Delta, 0f, 0f);
         }
     }
 }

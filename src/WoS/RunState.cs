@@ -24,9 +24,9 @@ namespace WoS
         protected override void OnUpdate(IFsm<SoldierLogic> fsm, float elapseSeconds, float realElapseSeconds)
         {
             base.OnUpdate(fsm, elapseSeconds, realElapseSeconds);
-            // SoliderRun is called before the switch, so the frame that leaves Run still sets a
+            // SoldierRun is called before the switch, so the frame that leaves Run still sets a
             // movement goal.
-            fsm.Owner.SoliderRun();
+            fsm.Owner.SoldierRun();
             //index表示由Animator二维数组状态机而确定
             switch ((int)fsm.GetData<VarInt>("Index"))
             {

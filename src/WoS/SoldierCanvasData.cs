@@ -15,13 +15,13 @@ namespace WoS
         private int m_OwnerId;
 
         /// <summary>
-        /// ownerId is stored as passed and exposed through OwenerId.
+        /// ownerId is stored as passed and exposed through OwnerId.
         /// </summary>
         public SoldierCanvasData(int entityId, int typeId, SoldierData soldierData, int ownerId)
             : base(entityId, typeId)
         {
             SoldierData = soldierData;
-            OwenerId = ownerId;
+            OwnerId = ownerId;
         }
 
         public SoldierData SoldierData
@@ -36,7 +36,7 @@ namespace WoS
             }
         }
 
-        public int OwenerId
+        public int OwnerId
         {
             get
             {

@@ -47,7 +47,7 @@ namespace WoS
 
             // Attaching from inside OnShow makes the soldier's OnAttached store this canvas;
             // before that, a heal or damage call would find no canvas.
-            GameEntry.Entity.AttachEntity(m_SoldierCanvasData.Id, m_SoldierCanvasData.OwenerId);
+            GameEntry.Entity.AttachEntity(m_SoldierCanvasData.Id, m_SoldierCanvasData.OwnerId);
         }
 
 

@@ -43,7 +43,7 @@ namespace WoS
         private IDataNode m_Node;   //己方节点
 
         private Transform m_target; //锁定目标的transform
-        private Vector3 tmpV2;      //向量缓存
+        private Vector3 tmpVector;      //向量缓存
         private float tmpFloat;     //浮点缓存
         private Vector3 m_LastPos;  //存储本士兵上一帧的位置
         private Transform tmpTransform; //缓存目标transform
@@ -114,11 +114,11 @@ namespace WoS
             }
             else
             {
-                tmpV2 = transform.position - m_target.position;
+                tmpVector = transform.position - m_target.position;
 
                 // Strict less-than: a target at exactly AttackRange counts as out of reach and the
                 // soldier keeps running.
-                if (tmpV2.magnitude < m_SoldierData.AttackRange)//如果目标在攻击距离内，则进入攻击状态
+                if (tmpVector.magnitude < m_SoldierData.AttackRange)//如果目标在攻击距离内，则进入攻击状态
                 {
                     ChangeState(SoldierState.Attack);
                 }
@@ -233,21 +233,21 @@ namespace WoS
 
                 foreach (var item in m_EnemyNodes)
                 {
-                    tmpV2 = transform.position - (item.GetData<VarTransform>().GetValue() as Transform).position;
+                    tmpVector = transform.position - (item.GetData<VarTransform>().GetValue() as Transform).position;
 
-                    if (tmpV2.magnitude < m_SoldierData.ViewRange)//如果在视野距离内
+                    if (tmpVector.magnitude < m_SoldierData.ViewRange)//如果在视野距离内
                     {
                         // Joined with OR, these two bounds hold together for any non-negative
                         // ViewAngle, so in practice only the distance check filters.
-                        if (Vector3.Dot(transform.forward, tmpV2) < m_SoldierData.ViewAngle ||
-                            Vector3.Dot(transform.forward, tmpV2) > -m_SoldierData.ViewAngle)//如果在视野角度内
+                        if (Vector3.Dot(transform.forward, tmpVector) < m_SoldierData.ViewAngle ||
+                            Vector3.Dot(transform.forward, tmpVector) > -m_SoldierData.ViewAngle)//如果在视野角度内
                         {
                             hasTarget = true;
                             // Because tmpFloat is not reset between calls, a later enemy has to be
                             // no farther than the best one found before to replace it.
-                            if (tmpV2.magnitude <= tmpFloat)    //从节点中选择离自己最近的一个节点
+                            if (tmpVector.magnitude <= tmpFloat)    //从节点中选择离自己最近的一个节点
                             {
-                                tmpFloat = tmpV2.magnitude;
+                                tmpFloat = tmpVector.magnitude;
                                 tmpTransform = item.GetData<VarTransform>().GetValue() as Transform; 
                             }
                         }
@@ -280,7 +280,7 @@ namespace WoS
         /// <summary>
         /// 前进
         /// </summary>
-        public void SoliderRun()            
+        public void SoldierRun()            
         {
             if (!m_Animator.GetBool("Alive"))
                 return ;
@@ -302,7 +302,7 @@ namespace WoS
         /// <summary>
         /// 攻击
         /// </summary>
-        public void SoliderAttack()
+        public void SoldierAttack()
         {
             m_Agent.isStopped = true;
         }
@@ -324,8 +324,8 @@ namespace WoS
             // back to Run.
             if (m_target == null)
                 return;
-            tmpV2 = m_target.position - transform.position;
-            if (tmpV2.magnitude >= m_SoldierData.AttackRange)
+            tmpVector = m_target.position - transform.position;
+            if (tmpVector.magnitude >= m_SoldierData.AttackRange)
             {
                 ChangeState(SoldierState.Run);
             }
@@ -386,10 +386,10 @@ namespace WoS
         {
             if (m_target!=null)
             {
-                tmpV2 = m_target.position - transform.position;
+                tmpVector = m_target.position - transform.position;
                 // Range is checked again at the moment of the hit, so a target that moved away
                 // during the swing takes no damage.
-                if (tmpV2.magnitude <= m_SoldierData.AttackRange)
+                if (tmpVector.magnitude <= m_SoldierData.AttackRange)
                 {
                     new Damge(this, m_target.GetComponent<SoldierLogic>());
                 }
@@ -400,14 +400,14 @@ namespace WoS
         {
             if (m_target != null)
             {
-                tmpV2 = m_target.position - transform.position;
+                tmpVector = m_target.position - transform.position;
                 //攻击距离内、正前方的敌人都会受到伤害
                 foreach (var item in m_EnemyNodes)
                 {
-                    tmpV2 = transform.position - (item.GetData<VarTransform>().GetValue() as Transform).position;
+                    tmpVector = transform.position - (item.GetData<VarTransform>().GetValue() as Transform).position;
                     // Hits every enemy node within AttackRange that stands less than 0.45 to the
                     // side of the line this soldier faces, so those straight in front are hit.
-                    if (tmpV2.magnitude <= m_SoldierData.AttackRange && Mathf.Abs(Vector3.Dot(transform.right, tmpV2) )< 0.45f)
+                    if (tmpVector.magnitude <= m_SoldierData.AttackRange && Mathf.Abs(Vector3.Dot(transform.right, tmpVector) )< 0.45f)
                     {
                         new Damge(this, (item.GetData<VarTransform>().GetValue() as Transform).GetComponent<SoldierLogic>());
                     }
@@ -424,8 +424,8 @@ namespace WoS
             {
                 // Direction only; the arrow is spawned at a fixed height of 0.45 and receives the
                 // target by its object name.
-                Vector3 velocity = (m_target.position - transform.position).normalized;
-                GameEntry.Entity.ShowArrow(new ArrowData(GameEntry.Entity.GenerateSerialId(), 100,m_target.gameObject.name, velocity,this)
+                Vector3 direction = (m_target.position - transform.position).normalized;
+                GameEntry.Entity.ShowArrow(new ArrowData(GameEntry.Entity.GenerateSerialId(), 100,m_target.gameObject.name, direction,this)
                 {
                     Position = new Vector3(transform.position.x,0.45f,transform.position.z),
                     Scale = new Vector3(0.1f, 0.1f, 0.1f)
@@ -522,7 +522,7 @@ namespace WoS
             GameEntry.Event.Fire(this, new UpdateSliderEventArgs(-m_SoldierData.GetActualDamge(value),m_SoldierData.Camp));
             if (m_SoldierData.TakeDamge(value))//如果生命值小于0
             {
-                // Alive is cleared first, so OnUpdate and SoliderRun ignore this soldier from now
+                // Alive is cleared first, so OnUpdate and SoldierRun ignore this soldier from now
                 // on.
                 m_Animator.SetBool("Alive", false);
                 m_Agent.isStopped = true;
