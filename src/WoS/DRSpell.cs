@@ -61,12 +61,12 @@ namespace WoS
             int index = 0;
             index++;
             Id = int.Parse(columnTexts[index++]);
-            Name = columnTexts[index++].ToString();
+            Name = columnTexts[index++];
             Duration = float.Parse(columnTexts[index++]);
             Cost = float.Parse(columnTexts[index++]);
             CoolDown = float.Parse(columnTexts[index++]);
             AvailableLevel = int.Parse(columnTexts[index++]);
-            Description = columnTexts[index++].ToString();
+            Description = columnTexts[index++];
         }
     }
 }

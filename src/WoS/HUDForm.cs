@@ -76,7 +76,6 @@ namespace WoS
         private float[] m_SpellTimer;
         private float m_Diamond;
         private bool m_Result;
-        private float tmpFloat;
         private int levelCount;
         private int m_SpellIndex = -1;
 

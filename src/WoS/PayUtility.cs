@@ -54,10 +54,8 @@ namespace WoS
 
         private static float GetIntervalTime(int strategy)
         {
-            var interval = 0f;
             // Float Range includes both ends, so the result lies between 20 and 25.
-            interval = UnityEngine.Random.Range(20f, 25f);
-            return interval;
+            return UnityEngine.Random.Range(20f, 25f);
         }
     }
 }

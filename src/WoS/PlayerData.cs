@@ -79,7 +79,7 @@ namespace WoS
 
         public bool CanDiamondAfford(int price)
         {
-            return (m_Diamond >= price) ? true : false;
+            return m_Diamond >= price;
         }
 
         public string GetStringDiamondCount()

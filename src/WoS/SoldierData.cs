@@ -233,7 +233,7 @@ namespace WoS
             // Clamped so HP and the HP ratio never go negative.
             if (m_HP < 0) m_HP = 0;
 
-            return (m_HP <= 0) ? true : false;
+            return m_HP <= 0;
         }
 
         // 获得血量比例

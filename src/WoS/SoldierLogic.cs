@@ -62,7 +62,7 @@ namespace WoS
 
         protected virtual void CreateFsm()
         {
-            FsmState<SoldierLogic>[] m_SoldierFsmStates =
+            FsmState<SoldierLogic>[] soldierFsmStates =
             {
             new IdleState(),
             new RunState(),
@@ -71,9 +71,8 @@ namespace WoS
         };
             // The FSM name adds the entity id so that soldiers with the same transform name still
             // get distinct FSMs.
-            int num = Id;
-            m_SoldierFsm = Fsm.CreateFsm(transform.name + num, this, m_SoldierFsmStates);
-            m_SoldierFsm.SetData<VarInt>("Index", (VarInt)((int)SoldierState.Idle));
+            m_SoldierFsm = Fsm.CreateFsm(transform.name + Id, this, soldierFsmStates);
+            m_SoldierFsm.SetData<VarInt>("Index", (int)SoldierState.Idle);
             m_SoldierFsm.Start<IdleState>();
         }
 

@@ -72,8 +72,7 @@ namespace WoS
         private void SetDestination()
         {
             m_MoveTimer = 0;
-            float distance = 0;
-            distance = UnityEngine.Random.Range(0, m_TornadoData.MoveRange);
+            float distance = UnityEngine.Random.Range(0, m_TornadoData.MoveRange);
 
             Vector3 dir = new Vector3(UnityEngine.Random.Range(-10, 10), 0, UnityEngine.Random.Range(-10, 10));
 
