@@ -33,8 +33,8 @@ namespace WoS
 
         private void OnTriggerStay(Collider other)
         {
-            // Bot soldiers on the Model layer are also passed in, but SoldierLogic ignores buffs for the
-            // Bot camp.
+            // Bot soldiers on the Model layer are also passed in, but SoldierLogic ignores buffs for
+            // the Bot camp.
             if (other.gameObject.layer == (int)Layer.Model)
             {
                 if (m_Available)
